@@ -1,0 +1,13 @@
+/// <summary>
+/// Represents the start of the program.
+/// </summary>
+internal static class Program
+{
+	/// <summary>
+	/// Runs the Small Basic program.
+	/// </summary>
+	private static void Main()
+	{
+		_SmallBasicProgram._Main();
+	}
+}
