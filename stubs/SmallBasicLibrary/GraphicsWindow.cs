@@ -32,7 +32,7 @@ namespace Microsoft.SmallBasic.Library
 			}
 			set
 			{
-				Run(() => Fit(new Size((int)value.Number, canvas.Height)));
+				Run(() => Fit(window.Value, new Size((int)value.Number, canvas.Height)));
 			}
 		}
 
@@ -47,7 +47,7 @@ namespace Microsoft.SmallBasic.Library
 			}
 			set
 			{
-				Run(() => Fit(new Size(canvas.Width, (int)value.Number)));
+				Run(() => Fit(window.Value, new Size(canvas.Width, (int)value.Number)));
 			}
 		}
 
@@ -191,12 +191,12 @@ namespace Microsoft.SmallBasic.Library
 		}
 
 		/// <summary>
-		/// Sizes the drawing area.
+		/// Sizes a window's drawing area.
 		/// </summary>
-		private static void Fit(Size size)
+		private static void Fit(Form form, Size size)
 		{
-			window.Value.ClientSize = size;
-			window.Value.BackgroundImage = canvas = new Bitmap(size.Width, size.Height);
+			form.ClientSize = size;
+			form.BackgroundImage = canvas = new Bitmap(size.Width, size.Height);
 		}
 
 		/// <summary>
@@ -205,13 +205,13 @@ namespace Microsoft.SmallBasic.Library
 		private static Form Open()
 		{
 			var form = new Form { Text = "Small Basic", BackColor = Color.White, BackgroundImageLayout = ImageLayout.None, FormBorderStyle = FormBorderStyle.FixedSingle, MaximizeBox = false };
-			var shown = new ManualResetEvent(false);
-			form.Load += (sender, e) => shown.Set();
+			var loaded = new ManualResetEvent(false);
+			form.Load += (sender, e) => loaded.Set();
 			form.FormClosed += (sender, e) => Environment.Exit(0);
 			thread = new Thread(() => Application.Run(form)) { IsBackground = true };
 			thread.Start();
-			shown.WaitOne();
-			form.Invoke(new Action(() => { form.BackgroundImage = canvas = new Bitmap(form.ClientSize.Width, form.ClientSize.Height); }));
+			loaded.WaitOne();
+			form.Invoke(new Action(() => Fit(form, form.ClientSize)));
 			return form;
 		}
 	}
