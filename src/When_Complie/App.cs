@@ -164,12 +164,12 @@ internal sealed class _SmallBasicProgram
 						_SmallBasicProgram.tan = Primitive.SetArrayValue(Primitive.SetArrayValue(Mouse.MouseY - GraphicsWindow.Top, Primitive.GetArrayValue(_SmallBasicProgram.tan, _SmallBasicProgram.i), 1), _SmallBasicProgram.tan, _SmallBasicProgram.i);
 						_SmallBasicProgram.tan = Primitive.SetArrayValue(Primitive.SetArrayValue(-_SmallBasicProgram.randomspeed + Math.GetRandomNumber(_SmallBasicProgram.randomspeed * 2), Primitive.GetArrayValue(_SmallBasicProgram.tan, _SmallBasicProgram.i), 2), _SmallBasicProgram.tan, _SmallBasicProgram.i);
 						_SmallBasicProgram.tan = Primitive.SetArrayValue(Primitive.SetArrayValue(-_SmallBasicProgram.randomspeed + Math.GetRandomNumber(_SmallBasicProgram.randomspeed * 2), Primitive.GetArrayValue(_SmallBasicProgram.tan, _SmallBasicProgram.i), 3), _SmallBasicProgram.tan, _SmallBasicProgram.i);
-						if (Primitive.ConvertToBoolean(Primitive.op_And(Primitive.GetArrayValue(Primitive.GetArrayValue(_SmallBasicProgram.tan, _SmallBasicProgram.i), 2) < 5, Primitive.GetArrayValue(Primitive.GetArrayValue(_SmallBasicProgram.tan, _SmallBasicProgram.i), 2) > -(Primitive)5)))
+						if (Primitive.ConvertToBoolean(Primitive.op_And(Primitive.GetArrayValue(Primitive.GetArrayValue(_SmallBasicProgram.tan, _SmallBasicProgram.i), 2) < 5, Primitive.GetArrayValue(Primitive.GetArrayValue(_SmallBasicProgram.tan, _SmallBasicProgram.i), 2) > -5)))
 						{
 							_SmallBasicProgram.tan = Primitive.SetArrayValue(Primitive.SetArrayValue(Primitive.GetArrayValue(Primitive.GetArrayValue(_SmallBasicProgram.tan, _SmallBasicProgram.i), 2) * 4, Primitive.GetArrayValue(_SmallBasicProgram.tan, _SmallBasicProgram.i), 2), _SmallBasicProgram.tan, _SmallBasicProgram.i);
 							_SmallBasicProgram.a = _SmallBasicProgram.@true;
 						}
-						if (Primitive.ConvertToBoolean(Primitive.op_And(Primitive.op_And(Primitive.GetArrayValue(Primitive.GetArrayValue(_SmallBasicProgram.tan, _SmallBasicProgram.i), 3) < 5, Primitive.GetArrayValue(Primitive.GetArrayValue(_SmallBasicProgram.tan, _SmallBasicProgram.i), 3) > -(Primitive)5), _SmallBasicProgram.a == _SmallBasicProgram.@false)))
+						if (Primitive.ConvertToBoolean(Primitive.op_And(Primitive.op_And(Primitive.GetArrayValue(Primitive.GetArrayValue(_SmallBasicProgram.tan, _SmallBasicProgram.i), 3) < 5, Primitive.GetArrayValue(Primitive.GetArrayValue(_SmallBasicProgram.tan, _SmallBasicProgram.i), 3) > -5), _SmallBasicProgram.a == _SmallBasicProgram.@false)))
 						{
 							_SmallBasicProgram.tan = Primitive.SetArrayValue(Primitive.SetArrayValue(Primitive.GetArrayValue(Primitive.GetArrayValue(_SmallBasicProgram.tan, _SmallBasicProgram.i), 3) * 4, Primitive.GetArrayValue(_SmallBasicProgram.tan, _SmallBasicProgram.i), 3), _SmallBasicProgram.tan, _SmallBasicProgram.i);
 						}
@@ -194,7 +194,7 @@ internal sealed class _SmallBasicProgram
 						{
 							_SmallBasicProgram.tan = Primitive.SetArrayValue(Primitive.SetArrayValue("#51CBFF", Primitive.GetArrayValue(_SmallBasicProgram.tan, _SmallBasicProgram.i), 4), _SmallBasicProgram.tan, _SmallBasicProgram.i);
 						}
-						_SmallBasicProgram.tan = Primitive.SetArrayValue(Primitive.SetArrayValue(10 * (((Primitive)1) + _SmallBasicProgram.speed * 1.25), Primitive.GetArrayValue(_SmallBasicProgram.tan, _SmallBasicProgram.i), 5), _SmallBasicProgram.tan, _SmallBasicProgram.i);
+						_SmallBasicProgram.tan = Primitive.SetArrayValue(Primitive.SetArrayValue(10 * (1 + _SmallBasicProgram.speed * 1.25), Primitive.GetArrayValue(_SmallBasicProgram.tan, _SmallBasicProgram.i), 5), _SmallBasicProgram.tan, _SmallBasicProgram.i);
 					}
 					_SmallBasicProgram.i = _SmallBasicProgram.i + 1;
 				}
