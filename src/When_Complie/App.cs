@@ -51,7 +51,7 @@ internal sealed class _SmallBasicProgram
 		_SmallBasicProgram.randomspeed = 20;
 		_SmallBasicProgram.i = 0;
 		while (true) {
-			if (!Primitive.ConvertToBoolean((_SmallBasicProgram.i <= 45)))
+			if (!Primitive.ConvertToBoolean(_SmallBasicProgram.i <= 45))
 			{
 				break;
 			}
@@ -113,7 +113,7 @@ internal sealed class _SmallBasicProgram
 					GraphicsWindow.DrawBoundText(0, 48, GraphicsWindow.Width, "속도 배속 : " + _SmallBasicProgram.speed);
 					_SmallBasicProgram.i = 0;
 					while (true) {
-						if (!Primitive.ConvertToBoolean((_SmallBasicProgram.i <= _SmallBasicProgram.h)))
+						if (!Primitive.ConvertToBoolean(_SmallBasicProgram.i <= _SmallBasicProgram.h))
 						{
 							break;
 						}
@@ -151,7 +151,7 @@ internal sealed class _SmallBasicProgram
 				_SmallBasicProgram.h = Array.GetItemCount(_SmallBasicProgram.tan) - 1;
 				_SmallBasicProgram.i = 0;
 				while (true) {
-					if (!Primitive.ConvertToBoolean((_SmallBasicProgram.i <= _SmallBasicProgram.h)))
+					if (!Primitive.ConvertToBoolean(_SmallBasicProgram.i <= _SmallBasicProgram.h))
 					{
 						break;
 					}
