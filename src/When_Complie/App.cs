@@ -2,7 +2,7 @@ using Microsoft.SmallBasic.Library;
 using Microsoft.SmallBasic.Library.Internal;
 
 /// <summary>
-/// Represents the _SmallBasicProgram class.
+/// The program: coloured circles that fly out from the centre, come back at the mouse pointer and speed up in pulses.
 /// </summary>
 internal sealed class _SmallBasicProgram
 {
@@ -26,7 +26,7 @@ internal sealed class _SmallBasicProgram
 	private static Primitive h;
 
 	/// <summary>
-	/// Defines the Main method.
+	/// Sets up the window and the circles, then animates them for ever.
 	/// </summary>
 	internal static void _Main()
 	{
@@ -202,12 +202,5 @@ internal sealed class _SmallBasicProgram
 		}
 		TextWindow.PauseIfVisible();
 		SmallBasicApplication.EndProgram();
-	}
-
-	/// <summary>
-	/// Initializes a new instance of the _SmallBasicProgram class.
-	/// </summary>
-	public _SmallBasicProgram()
-	{
 	}
 }
