@@ -1,5 +1,5 @@
 /// <summary>
-/// Represents the start of the program.
+/// The entry point.
 /// </summary>
 internal static class Program
 {
